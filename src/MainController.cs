@@ -2120,7 +2120,7 @@ public class MainController : MonoBehaviour
             {
                 // Hiding also unsubscribes and clears isLoadingWeb, so InitalData will not reopen
                 // the web view on the next start.
-                WebViewSingle.Single.Hide(true, UniWebViewTransitionEdge.Bottom, 0.4f);
+                WebViewSingle.Inst.Hide(true, UniWebViewTransitionEdge.Bottom, 0.4f);
                 WebViewSingle.Inst.OnMessageReceived -= UnityReceiveMessage;
                 ConstantValue.isLoadingWeb = false;
             }
