@@ -187,8 +187,9 @@ public class HostScene
 
     private static void Show()
     {
-        Console.WriteLine("[screen]");
+        Console.WriteLine("[ui]");
         ShowUi(GRoot.inst, "  ");
+        Console.WriteLine("[scene]");
         foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) ShowObject(root.gameObject, "  ");
     }
 

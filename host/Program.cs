@@ -12,7 +12,15 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            scene.Run(line);
+            try
+            {
+                scene.Run(line);
+            }
+            catch (Exception e)
+            {
+                // As in Unity, an exception is logged and the app goes on.
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 }

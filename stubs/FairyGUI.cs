@@ -47,7 +47,7 @@ namespace FairyGUI
         public bool visible = true;
         public bool touchable = true;
         public GComponent parent;
-        public virtual string text { get; set; }
+        public virtual string text { get; set; } = string.Empty;
 
         public EventListener onClick { get { return click ?? (click = new EventListener(this)); } }
         public GButton asButton { get { return this as GButton; } }
@@ -87,7 +87,7 @@ namespace FairyGUI
 
     public class GButton : GComponent
     {
-        public string title;
+        public string title = string.Empty;
         public string icon;
         public override string text { get { return title; } set { title = value; } }
 
