@@ -18,6 +18,7 @@ using Vuforia;
 public class HostScene
 {
     public readonly GameObject Main;
+    public readonly MainController Controller;
 
     public HostScene(string dataFolder, string serverUrl)
     {
@@ -28,7 +29,7 @@ public class HostScene
 
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         Main = new GameObject("Main");
-        MainController app = Main.AddComponent<MainController>();
+        MainController app = Controller = Main.AddComponent<MainController>();
 
         app.ObjectTarget_white = Target("ObjectTarget_White", "GP_White1", 0, "White_Pos");
         app.ObjectTarget_black = Target("ObjectTarget_Black", "GP_Black1", 10, "Black_Pos");
@@ -166,7 +167,7 @@ public class HostScene
         }
     }
 
-    private static GObject Ui(string name) { return Find(GRoot.inst, name) ?? throw new ArgumentException("no UI object " + name); }
+    public static GObject Ui(string name) { return Find(GRoot.inst, name) ?? throw new ArgumentException("no UI object " + name); }
 
     private static GObject Find(GComponent parent, string name)
     {
@@ -179,7 +180,7 @@ public class HostScene
         return null;
     }
 
-    private static bool Shown(GObject obj)
+    public static bool Shown(GObject obj)
     {
         for (; obj != null; obj = obj.parent) if (!obj.visible) return false;
         return true;

@@ -119,7 +119,17 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) { return Loop.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy); }
-        public static GameObject Find(string name) { return Loop.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
+        // A name with '/' is a path: the first object of that name, then its children by name.
+        public static GameObject Find(string name)
+        {
+            string[] path = name.Split('/');
+            GameObject found = Loop.objects.FirstOrDefault(o => o.name == path[0] && o.activeInHierarchy);
+            foreach (string part in path.Skip(1))
+            {
+                found = found?.transform.children.Select(c => c.gameObject).FirstOrDefault(o => o.name == part && o.activeSelf);
+            }
+            return found;
+        }
 
         public void SendMessage(string methodName, object value = null)
         {
