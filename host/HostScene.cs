@@ -142,6 +142,7 @@ public class HostScene
                 Input.mouseHeld = true;
                 Loop.Frame();
                 Input.mouseHeld = false;
+                Loop.Frame();
                 break;
             case "web":
                 GameObject.Find("UniVebView").GetComponent<UniWebView>().ReceiveMessage("uniwebview://" + arg);

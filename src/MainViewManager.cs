@@ -39,7 +39,7 @@ public class MainViewManager
         ScannerFrame = MainView.GetChild("ScannerFrame");
         Input_text = MainView.GetChildByPath("ScannerFrame.Input_text");
         Input = MainView.GetChildByPath("ScannerFrame.Input_text.Input");
-        Drop_Down = MainView.GetChildByPath("ScannerFrame.Input_text.Drop_Down");
+        Drop_Down = MainView.GetChildByPath("ScannerFrame.Drop_Down");
         Query = MainView.GetChildByPath("ScannerFrame.Query");
         Menu = MainView.GetChildByPath("ScannerFrame.Menu");
         Menu_list = (GList)MainView.GetChildByPath("ScannerFrame.Menu.Menu_list");

@@ -31,6 +31,13 @@ public abstract class AppTest : IDisposable
         App = new HostScene(Data, ServerUrl);
     }
 
+    // A new run of the app on the same data folder.
+    protected void Restart(string serverUrl)
+    {
+        ResetStatics();
+        App = new HostScene(Data, serverUrl);
+    }
+
     protected string ServerUrl { get { return server.Url; } }
     protected string Output { get { return output.ToString(); } }
     protected static List<string> Calls { get { return AndroidJavaObject.calls; } }
