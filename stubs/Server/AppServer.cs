@@ -1,5 +1,5 @@
 /*
- * Stand-in for the app's server: an HttpListener on 127.0.0.1 answering the paths the app's ModelRequest calls
+ * Stand-in for the app's server: an HttpListener on 127.0.0.1 (also named localhost) answering the paths the app's ModelRequest calls
  * and serving the files (bundles, music, videos, covers, the page of more experiences) of its data folder.
  * Passcode bindings are kept while it runs. "{base}" in its data stands for its own URL.
  */
@@ -26,6 +26,7 @@ public class AppServer
         this.dataFolder = dataFolder;
         Url = "http://127.0.0.1:" + port;
         listener.Prefixes.Add(Url + "/");
+        listener.Prefixes.Add("http://localhost:" + port + "/");
     }
 
     public void Start()
