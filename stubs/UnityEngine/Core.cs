@@ -16,7 +16,6 @@ namespace UnityEngine
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     // Rotation is kept as Euler angles only; nothing is rotated.
@@ -29,7 +28,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         private static readonly HttpClient client = new HttpClient();
         private static int pendingCount;
@@ -75,12 +75,11 @@ namespace UnityEngine.Networking
             Interlocked.Decrement(ref pendingCount);
         }
 
-        public void Dispose() { }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
+        internal UnityWebRequest webRequest;
         public override bool isDone { get { return webRequest.isDone; } }
     }
 

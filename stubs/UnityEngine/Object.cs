@@ -69,7 +69,6 @@ namespace UnityEngine
             if (!asset) Loop.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { active = value; }
@@ -175,7 +174,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
