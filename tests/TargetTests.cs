@@ -91,7 +91,7 @@ public class TargetTests : AppTest
     public void SingaporeCupPlaysTheDownloadedVideosAndSavesThem()
     {
         Start("track SINGAP TRACKED", "frames 1");
-        VideoPlayerState(out var player);
+        UnityEngine.Video.VideoPlayer player = App.Controller.vv;
         Assert.Contains("[ui] play Tip_Singapore", Output);
         Assert.Equal("点击电视切换视频", Ui("Tips_Interactive").text);
         Assert.True(player.isPlaying);
@@ -109,8 +109,6 @@ public class TargetTests : AppTest
         Run("touch Save");
         Assert.Contains("UnityTips(保存失败, 是否重新保存？, ReSaveImages)", Calls);
     }
-
-    private void VideoPlayerState(out UnityEngine.Video.VideoPlayer player) { player = App.Controller.vv; }
 
     [Fact]
     public void TvTappedBeforeTheVideoDataCameTellsToWait()
