@@ -353,11 +353,12 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
             OnTrackingFound();
             IsFound = true;
         }
-        else if (previousStatus == TrackableBehaviour.Status.TRACKED &&
+        else if ((previousStatus == TrackableBehaviour.Status.DETECTED ||
+                  previousStatus == TrackableBehaviour.Status.TRACKED ||
+                  previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED) &&
                  newStatus == TrackableBehaviour.Status.NOT_FOUND)
         {
-            // Loss is handled here only when the previous status was TRACKED; a drop from DETECTED
-            // or EXTENDED_TRACKED goes to the final else instead.
+            // Loss is handled here from any of the three visible statuses.
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " lost");
 
 

@@ -3,6 +3,7 @@ using FairyGUI;
 using System; 
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -361,7 +362,10 @@ public class MainController : MonoBehaviour
                                     case 1001:
                                         string tips_Three_ = TextConfiguration.InputTips_Error;
                                         Debug.Log(tips_Three_);
-                                        javaobj.Call("UnityTips", 1, tips_Three_);
+                                        if (!ConstantValue.simulate)
+                                        {
+                                            javaobj.Call("UnityTips", 1, tips_Three_);
+                                        }
                                         break;
                                 }
                             }
@@ -372,14 +376,20 @@ public class MainController : MonoBehaviour
                         //传值给Android让其提示口令码有误提示弹框
                         string tips_Two_ = TextConfiguration.InputTips_Error;
                         Debug.Log(tips_Two_);
-                        javaobj.Call("UnityTips", 1, tips_Two_);
+                        if (!ConstantValue.simulate)
+                        {
+                            javaobj.Call("UnityTips", 1, tips_Two_);
+                        }
                     }
                 }
                 else
                 {
                     string tips_One_ = TextConfiguration.InputTips_Null;
                     //传值给Android让其提示口令码为空提示弹框
-                    javaobj.Call("UnityTips", 1, tips_One_);
+                    if (!ConstantValue.simulate)
+                    {
+                        javaobj.Call("UnityTips", 1, tips_One_);
+                    }
                 }
             }
             else
@@ -472,6 +482,7 @@ public class MainController : MonoBehaviour
         {
             Debug.Log("AA");
             WebViewSingle.Inst.Show(true, UniWebViewTransitionEdge.Bottom, 0.4f, null);
+            WebViewSingle.Inst.OnMessageReceived -= UnityReceiveMessage;
             WebViewSingle.Inst.OnMessageReceived += UnityReceiveMessage;
         });
     }
@@ -597,6 +608,7 @@ public class MainController : MonoBehaviour
 
         RECORD_ISSTART = false;
         RECORD_PAUSE_RESUME = false;
+        Record_btn[1].transform.GetChild(0).GetComponent<Text>().text = TextConfiguration.Pause_Text;
 
         //UI  显示设置
         foreach (var item in Record_btn)
@@ -683,14 +695,14 @@ public class MainController : MonoBehaviour
 
                     }
 
-                    if (ARModel_Black.GetComponent<Christmas_SantaRide>() != null)
+                    if (ARModel_Black != null && ARModel_Black.GetComponent<Christmas_SantaRide>() != null)
                     {
                         ARModel_Black.GetComponent<Christmas_SantaRide>().enabled = true;
                     }
                 }
                 else if (DefaultTrackableEventHandler.CurrentTrackableName.Equals("GP_White1"))
                 {
-                    if (ARModel_Black.GetComponent<Christmas_SantaRide>() != null)
+                    if (ARModel_Black != null && ARModel_Black.GetComponent<Christmas_SantaRide>() != null)
                     {
                         ARModel_Black.GetComponent<Christmas_SantaRide>().enabled = false;
 
@@ -724,14 +736,14 @@ public class MainController : MonoBehaviour
 
                     }
 
-                    if (ARModel_Black.GetComponent<Christmas_SnowMan>() != null)
+                    if (ARModel_Black != null && ARModel_Black.GetComponent<Christmas_SnowMan>() != null)
                     {
                         ARModel_Black.GetComponent<Christmas_SnowMan>().enabled = true;
                     }
                 }
                 else if (DefaultTrackableEventHandler.CurrentTrackableName.Equals("GP_White1"))
                 {
-                    if (ARModel_Black.GetComponent<Christmas_SnowMan>() != null)
+                    if (ARModel_Black != null && ARModel_Black.GetComponent<Christmas_SnowMan>() != null)
                     {
                         ARModel_Black.GetComponent<Christmas_SnowMan>().enabled = false;
 
@@ -966,16 +978,16 @@ public class MainController : MonoBehaviour
                     if (item.color.Equals("black"))
                     {
                         Debug.Log("black");
-                        Black_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        Black_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        Black_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        Black_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        Black_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        Black_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
                     }
                     else if (item.color.Equals("white"))
                     {
                         Debug.Log("white");
-                        White_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        White_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        White_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        White_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        White_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        White_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
                     }
                 }
             }
@@ -1365,10 +1377,10 @@ public class MainController : MonoBehaviour
         //列表滚动到当前选中项附近
         if (i > 1)
         {
-            GButton thirdItem = MainViewManager.Model_list.GetChildAt(3) as GButton;
+            GButton thirdItem = MainViewManager.Model_list.GetChildAt(2) as GButton;
             // This scrolls so the chosen item sits about two slots from the left. The 20 units are
             // added to each item width, so for i = 5 with a width of 100 the list scrolls to 3 ×
-            // 120 = 360. Item 3 must exist in the list for its width to be read.
+            // 120 = 360. The third item exists whenever i > 1.
             float posX = (i - 2) * (thirdItem.viewWidth + 20f);
             MainViewManager.Model_list.scrollPane.SetPosX(posX, true);
         }
@@ -1796,46 +1808,46 @@ public class MainController : MonoBehaviour
                 {
                     if (item.color.Equals("redpacket"))
                     {
-                        RedPacket_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        RedPacket_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        RedPacket_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        RedPacket_Pos.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        RedPacket_Pos.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        RedPacket_Pos.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
 
 
                     }
                     if (item.color.Equals("rmb100"))
                     {
-                        RMB_100.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        RMB_100.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        RMB_100.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        RMB_100.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        RMB_100.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        RMB_100.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
 
 
                     }
                     if (item.color.Equals("rmb50"))
                     {
-                        RMB_50.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        RMB_50.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        RMB_50.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        RMB_50.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        RMB_50.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        RMB_50.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
 
                     }
                     if (item.color.Equals("singapore50"))
                     {
-                        Singapore_50.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        Singapore_50.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        Singapore_50.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        Singapore_50.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        Singapore_50.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        Singapore_50.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
                     }
 
                     if (item.color.Equals("rmb20"))
                     {
-                        RMB_20.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        RMB_20.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        RMB_20.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        RMB_20.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        RMB_20.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        RMB_20.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
                     }
 
                     if (item.color.Equals("rmb10"))
                     {
-                        RMB_10.transform.localPosition = new Vector3(float.Parse(item.postionX), float.Parse(item.postionY), float.Parse(item.postionZ));
-                        RMB_10.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX), float.Parse(item.rotationY), float.Parse(item.rotationZ));
-                        RMB_10.transform.localScale = new Vector3(float.Parse(item.scaleX), float.Parse(item.scaleY), float.Parse(item.scaleZ));
+                        RMB_10.transform.localPosition = new Vector3(float.Parse(item.postionX, CultureInfo.InvariantCulture), float.Parse(item.postionY, CultureInfo.InvariantCulture), float.Parse(item.postionZ, CultureInfo.InvariantCulture));
+                        RMB_10.transform.localRotation = Quaternion.Euler(float.Parse(item.rotationX, CultureInfo.InvariantCulture), float.Parse(item.rotationY, CultureInfo.InvariantCulture), float.Parse(item.rotationZ, CultureInfo.InvariantCulture));
+                        RMB_10.transform.localScale = new Vector3(float.Parse(item.scaleX, CultureInfo.InvariantCulture), float.Parse(item.scaleY, CultureInfo.InvariantCulture), float.Parse(item.scaleZ, CultureInfo.InvariantCulture));
                     }
                 }
             }

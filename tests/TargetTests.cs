@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Nodes;
 using FairyGUI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,13 +38,14 @@ public class TargetTests : AppTest
         Assert.False(Find("ObjectTarget_Black").GetComponent<Animation>().isPlaying);
         Assert.True(snow.GetComponent<ParticleSystem>().isPlaying);
 
-        // A loss from EXTENDED_TRACKED only hides.
+        // Tracking also ends from EXTENDED_TRACKED.
         Run("track GP_Black1 EXTENDED_TRACKED", "track GP_Black1 NOT_FOUND");
         Assert.False(body.GetComponent<MeshRenderer>().enabled);
         Assert.False(body.GetComponent<BoxCollider>().enabled);
         Assert.False(snow.GetComponent<ParticleSystem>().isPlaying);
-        Assert.True(DefaultTrackableEventHandler.IsFound_black);
-        Assert.True(Find("ObjectTarget_Black").GetComponent<AudioSource>().isPlaying);
+        Assert.False(DefaultTrackableEventHandler.IsFound_black || DefaultTrackableEventHandler.IsFound);
+        Assert.False(Find("ObjectTarget_Black").GetComponent<AudioSource>().isPlaying);
+        Assert.False(windmill.GetComponent<Animation>().isPlaying);
 
         Run("track GP_Black1 TRACKED");
         Assert.True(body.GetComponent<MeshRenderer>().enabled && body.GetComponent<BoxCollider>().enabled && body.GetComponent<Canvas>().enabled);
@@ -85,6 +88,31 @@ public class TargetTests : AppTest
         list = (GList)Ui("Model_list");
         Assert.False(list.GetChildAt(1).asCom.GetChild("modelbar").visible);
         Assert.True(list.GetChildAt(2).asCom.GetChild("load").visible);
+    }
+
+    [Fact]
+    public void ChristmasModelFirstInAListOfThreeLoadsOnBothCupsAndTheThirdCanBeChosen()
+    {
+        // A server whose list holds three models, Santa first; its files come from the usual server.
+        string serverData = Directory.CreateDirectory(Path.Combine(Data, "ChristmasServer")).FullName;
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data"), "*.json"))
+        {
+            File.WriteAllText(Path.Combine(serverData, Path.GetFileName(file)), File.ReadAllText(file).Replace("{base}", ServerUrl));
+        }
+        JsonArray models = JsonNode.Parse(File.ReadAllText(Path.Combine(serverData, "models.json")))["0"].AsArray();
+        JsonArray three = new JsonArray(models[2].DeepClone(), models[3].DeepClone(), models[0].DeepClone());
+        File.WriteAllText(Path.Combine(serverData, "models.json"), new JsonObject { ["0"] = three }.ToJsonString());
+        AppServer christmas = new AppServer(serverData, FreePort());
+        christmas.Start();
+        Restart(christmas.Url);
+
+        Start(Login, "track GP_White1 TRACKED", "frames 1", "wait");
+        Assert.True(Find("ObjectTarget_White/m3").GetComponent<Christmas_SantaRide>().enabled);
+        Assert.False(Find("ObjectTarget_Black/m3").GetComponent<Christmas_SantaRide>().enabled);
+
+        Run("item Model_list 2", "wait");
+        Assert.NotNull(Find("ObjectTarget_White/m1").GetComponent<NewYear_Pig>());
+        christmas.Stop();
     }
 
     [Fact]
