@@ -5,6 +5,6 @@ public class Christmas_SantaRide : Interactive
 {
     protected override void OnHit(DefaultTrackableEventHandler target)
     {
-        target.PlayAniorAno();
+        target.PlayAnimations();
     }
 }

@@ -5,6 +5,6 @@ public class Christmas_SnowMan : Interactive
 {
     protected override void OnHit(DefaultTrackableEventHandler target)
     {
-        target.PlayAniorAno();
+        target.PlayAnimations();
     }
 }

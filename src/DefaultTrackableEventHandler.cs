@@ -29,7 +29,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
 
     /// <summary>
     /// Shared by all targets: it becomes true after any found event and false only after a lost
-    /// event that came straight from TRACKED.
+    /// event.
     /// </summary>
     public static bool IsFound;
 
@@ -222,11 +222,11 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                     {
                         //擦除
                         case "0":
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //电子书-成人
                         case "1":
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //电子书-青少年
                         case "2":
@@ -240,7 +240,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                             break;
                         //微课
                         case "5":
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //成人教材
                         case "6":
@@ -257,11 +257,11 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                     {
                         //音标影子卡片
                         case "0":
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //电子书-成人
                         case "1":
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //电子书-青少年
                         case "2":
@@ -278,7 +278,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                         //微课
                         case "5":
                             print("宝箱");
-                            PlayAniorAno();
+                            PlayAnimations();
                             break;
                         //成人教材
                         case "6":
@@ -369,8 +369,8 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                 //音标卡片
                 case "GP_White1":
                     IsFound_white = false;
-                    Animation[] animations = GetComponentsInChildren<Animation>();
-                    foreach (Animation anim in animations)
+                    Animation[] whiteAnimations = GetComponentsInChildren<Animation>();
+                    foreach (Animation anim in whiteAnimations)
                     {
                         anim.Stop();
                     }
@@ -382,8 +382,8 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                     break;
                 case "GP_Black1":
                     IsFound_black = false;
-                    Animation[] animations_1 = GetComponentsInChildren<Animation>();
-                    foreach (Animation anim in animations_1)
+                    Animation[] blackAnimations = GetComponentsInChildren<Animation>();
+                    foreach (Animation anim in blackAnimations)
                     {
                         anim.Stop();
                     }
@@ -395,8 +395,8 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                     break;
                 case "SINGAP":
                     IsFound_Singapore = false;
-                    Animation[] animationsl = GetComponentsInChildren<Animation>();
-                    foreach (Animation anim in animationsl)
+                    Animation[] singaporeAnimations = GetComponentsInChildren<Animation>();
+                    foreach (Animation anim in singaporeAnimations)
                     {
                         anim.Stop();
                     }
@@ -471,17 +471,17 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
     /// </summary>
     protected virtual void OnTrackingFound()
     {
-        var rendererComponents = GetComponentsInChildren<MeshRenderer>(true);
-        var rendererComponents_1 = GetComponentsInChildren<Renderer>(true);
+        var meshRendererComponents = GetComponentsInChildren<MeshRenderer>(true);
+        var rendererComponents = GetComponentsInChildren<Renderer>(true);
         var colliderComponents = GetComponentsInChildren<Collider>(true);
         var canvasComponents = GetComponentsInChildren<Canvas>(true);
 
         // Enable rendering:
-        foreach (var component in rendererComponents)
+        foreach (var component in meshRendererComponents)
         {
             component.enabled = true;
         }
-        foreach (var component in rendererComponents_1)
+        foreach (var component in rendererComponents)
         {
             component.enabled = true;
         }
@@ -507,17 +507,17 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
     /// </summary>
     protected virtual void OnTrackingLost()
     {
-        var rendererComponents = GetComponentsInChildren<MeshRenderer>(true);
-        var rendererComponents_1 = GetComponentsInChildren<Renderer>(true);
+        var meshRendererComponents = GetComponentsInChildren<MeshRenderer>(true);
+        var rendererComponents = GetComponentsInChildren<Renderer>(true);
         var colliderComponents = GetComponentsInChildren<Collider>(true);
         var canvasComponents = GetComponentsInChildren<Canvas>(true);
         var particleSystems = GetComponentsInChildren<ParticleSystem>(true);
         // Disable rendering:
-        foreach (var component in rendererComponents)
+        foreach (var component in meshRendererComponents)
         {
             component.enabled = false;
         }
-        foreach (var component in rendererComponents_1)
+        foreach (var component in rendererComponents)
         {
             component.enabled = false;
         }
@@ -544,7 +544,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
     /// <summary>
     /// 播放动画代码
     /// </summary>
-    public void PlayAniorAno()
+    public void PlayAnimations()
     {
         // Animation.Play with no argument plays each component's default clip.
         Animation[] animation = transform.GetComponentsInChildren<Animation>();

@@ -5,6 +5,6 @@ public class NewYears_Baoxiang : Interactive
 {
     protected override void OnHit(DefaultTrackableEventHandler target)
     {
-        target.PlayAniorAno();
+        target.PlayAnimations();
     }
 }
