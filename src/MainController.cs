@@ -41,9 +41,9 @@ public class MainController : MonoBehaviour
     //是否显示扫描页面
     bool IsShowScan = false;
 
-    bool A = false;
+    bool IsModelListMode = false;
 
-    bool B = false;
+    bool IsPasscodeMode = false;
 
     [HideInInspector]
     public static string Model_Type = "0";
@@ -451,10 +451,10 @@ public class MainController : MonoBehaviour
                 return;
             }
 
-            // A and B are mutually exclusive modes. B is the passcode scan frame and A is the
-            // model-list frame, and GetModelListByCode decides which UI to drive from them.
-            A = false;
-            B = true;
+            // The two modes are mutually exclusive: the passcode scan frame or the model-list
+            // frame, and GetModelListByCode decides which UI to drive from them.
+            IsModelListMode = false;
+            IsPasscodeMode = true;
 
             MainViewManager.ScannerFrame_Two.visible = false;
             MainViewManager.ScannerFrame.visible = true;
@@ -463,8 +463,8 @@ public class MainController : MonoBehaviour
 
         ((GButton)MainViewManager.Back_btn).onClick.Set(() =>
         {
-            A = true;
-            B = false;
+            IsModelListMode = true;
+            IsPasscodeMode = false;
 
             MainViewManager.ScannerFrame_First.visible = true;
             MainViewManager.ScannerFrame.visible = false;
@@ -1214,8 +1214,8 @@ public class MainController : MonoBehaviour
             SendTokenToUnity(Token_);
         }
 
-        A = true;
-        B = false;
+        IsModelListMode = true;
+        IsPasscodeMode = false;
 
         KeysList = new List<SecretKey>();
 
@@ -1413,7 +1413,7 @@ public class MainController : MonoBehaviour
                     case "GP_Black1":
                         Debug.Log("扫描到黑色杯子");
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_Two.visible = true;
                             MainViewManager.ScannerFrame_First.visible = false;
@@ -1449,7 +1449,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             if (Scan_Hit)
                             {
@@ -1467,7 +1467,7 @@ public class MainController : MonoBehaviour
                     case "GP_White1":
                         Debug.Log("扫描到白色杯子");
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_Two.visible = true;
                             MainViewManager.ScannerFrame_First.visible = false;
@@ -1499,7 +1499,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             if (Scan_Hit)
                             {
@@ -1516,7 +1516,7 @@ public class MainController : MonoBehaviour
                     case "SINGAP":
                         Debug.Log("扫描到新加坡杯子");
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.Tips_Interactive.text = TextConfiguration.Tips_Interactive_Singapore;
                             MainViewManager.Hit_Train.Play();
@@ -1531,7 +1531,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.Tips_Interactive.text = TextConfiguration.Tips_Interactive_Singapore;
                             MainViewManager.Hit_Train.Play();
@@ -1555,7 +1555,7 @@ public class MainController : MonoBehaviour
                         // An empty list throws here.
                         ShowNewYearModel(ModelList[0], null, null, RedPacket_Pos, ARModel_RedPacket, ObjectTarget_RedPacket);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1564,7 +1564,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
 
@@ -1579,7 +1579,7 @@ public class MainController : MonoBehaviour
                     case "RMB100":
                         ShowNewYearModel(ModelList[0], null, null, RMB_100, ARModel_RMB100, ObjectTarget_RMB100);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
 
@@ -1589,7 +1589,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1603,7 +1603,7 @@ public class MainController : MonoBehaviour
                     case "RMB50":
                         ShowNewYearModel(ModelList[0], null, null, RMB_50, ARModel_RMB50, ObjectTarget_RMB50);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
 
@@ -1613,7 +1613,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1627,7 +1627,7 @@ public class MainController : MonoBehaviour
                     case "RMB10":
                         ShowNewYearModel(ModelList[0], null, null, RMB_10, ARModel_RMB10, ObjectTarget_RMB10);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
 
@@ -1637,7 +1637,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1651,7 +1651,7 @@ public class MainController : MonoBehaviour
                     case "Singapore50":
                         ShowNewYearModel(ModelList[0], null, null, Singapore_50, ARModel_Singapore50, ObjectTarget_Singapore50);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
 
@@ -1661,7 +1661,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1675,7 +1675,7 @@ public class MainController : MonoBehaviour
                     case "RMB20":
                         ShowNewYearModel(ModelList[0], null, null, RMB_20, ARModel_RMB20, ObjectTarget_RMB20);
 
-                        if (A)
+                        if (IsModelListMode)
                         {
                             MainViewManager.ScannerFrame_First.visible = false;
 
@@ -1685,7 +1685,7 @@ public class MainController : MonoBehaviour
                             }
                         }
 
-                        if (B)
+                        if (IsPasscodeMode)
                         {
                             MainViewManager.ScannerFrame.visible = false;
                             if (ShareREC.IsAvailable())
@@ -1703,7 +1703,7 @@ public class MainController : MonoBehaviour
         }
         else if (IsShowScan == false && RECORD_ISSTART == false)
         {
-            if (A)
+            if (IsModelListMode)
             {
                 //显示工作界面
                 MainViewManager.ScannerFrame_Two.visible = false;
@@ -1713,7 +1713,7 @@ public class MainController : MonoBehaviour
 
             }
 
-            if (B)
+            if (IsPasscodeMode)
             {
                 MainViewManager.ScannerFrame.visible = true;
                 Record_btn[0].SetActive(false);
