@@ -795,9 +795,9 @@ public class MainController : MonoBehaviour
     /// <summary>
     /// 识别到图片，加载模型模块
     /// </summary>
-    protected virtual void OnTrackingLost(GameObject ObjectTarget_B, GameObject ShowObj, GameObject ShowPos, string modelname)
+    protected virtual void LoadModelOnTarget(GameObject ObjectTarget, GameObject ShowObj, GameObject ShowPos, string modelname)
     {
-        switch (ObjectTarget_B.name)
+        switch (ObjectTarget.name)
         {
             case "ObjectTarget_White":
                 Debug.Log("白色杯子");
@@ -811,7 +811,7 @@ public class MainController : MonoBehaviour
                 //根据摄像头显示的图片位置找到相应的子物体，相应的a模型，b模型
                 //从bundle读取的模型   a和b
                 ARModel_White = Instantiate(ShowObj, ShowPos.transform.position, ShowPos.transform.rotation);
-                ARModel_White.transform.parent = ObjectTarget_B.transform;
+                ARModel_White.transform.parent = ObjectTarget.transform;
                 ARModel_White.name = modelname;
 
 
@@ -843,7 +843,7 @@ public class MainController : MonoBehaviour
                 //根据摄像头显示的图片位置找到相应的子物体，相应的a模型，b模型
                 //从bundle读取的模型   a和b
                 ARModel_Black = Instantiate(ShowObj, ShowPos.transform.position, ShowPos.transform.rotation);
-                ARModel_Black.transform.parent = ObjectTarget_B.transform;
+                ARModel_Black.transform.parent = ObjectTarget.transform;
                 ARModel_Black.name = modelname;
 
 
@@ -869,41 +869,41 @@ public class MainController : MonoBehaviour
         //识别到白色模型的目标时启动
         if (DefaultTrackableEventHandler.IsFound_white == false)
         {
-            Plays(ObjectTarget_white);
+            HideTargetContent(ObjectTarget_white);
         }
 
         //识别到黑色色模型的目标时启动
         if (DefaultTrackableEventHandler.IsFound_black == false)
         {
-            Plays(ObjectTarget_black);
+            HideTargetContent(ObjectTarget_black);
         }
     }
 
-    public void Plays(GameObject images)
+    public void HideTargetContent(GameObject target)
     {
         // The inactive children are included, so components on disabled objects are also switched
         // off.
-        MeshRenderer[] xx1 = images.GetComponentsInChildren<MeshRenderer>(true);
-        Renderer[] xx2 = images.GetComponentsInChildren<Renderer>(true);
-        Collider[] xx3 = images.GetComponentsInChildren<Collider>(true);
-        Canvas[] xx4 = images.GetComponentsInChildren<Canvas>(true);
+        MeshRenderer[] meshRenderers = target.GetComponentsInChildren<MeshRenderer>(true);
+        Renderer[] renderers = target.GetComponentsInChildren<Renderer>(true);
+        Collider[] colliders = target.GetComponentsInChildren<Collider>(true);
+        Canvas[] canvases = target.GetComponentsInChildren<Canvas>(true);
 
-        foreach (var item in xx1)
+        foreach (var item in meshRenderers)
         {
             item.enabled = false;
         }
 
-        foreach (var item in xx2)
+        foreach (var item in renderers)
         {
             item.enabled = false;
         }
 
-        foreach (var item in xx3)
+        foreach (var item in colliders)
         {
             item.enabled = false;
         }
 
-        foreach (var item in xx4)
+        foreach (var item in canvases)
         {
             item.enabled = false;
         }
@@ -1002,8 +1002,8 @@ public class MainController : MonoBehaviour
             //摄像头显示目标时   显示模型
 
             // 普通模型
-            OnTrackingLost(ObjectTarget_white, Obj, White_Pos, model.id);
-            OnTrackingLost(ObjectTarget_black, Obj, Black_Pos, model.id);
+            LoadModelOnTarget(ObjectTarget_white, Obj, White_Pos, model.id);
+            LoadModelOnTarget(ObjectTarget_black, Obj, Black_Pos, model.id);
 
         }, model.modelPath, model.bgmPath, bar, act);
     }
@@ -1093,10 +1093,10 @@ public class MainController : MonoBehaviour
     //录制屏幕后的回调函数
     private void StopRecordHandle()
     {
-        long[] localVoiceId = ShareREC.ListLocalVideos();
+        long[] localVideoIds = ShareREC.ListLocalVideos();
         // This takes the last entry of the local video list as the clip just stopped. An empty
         // list would make the index -1 and throw.
-        string Path = ShareREC.GetLocalVideoPath(localVoiceId[localVoiceId.Length - 1]);
+        string Path = ShareREC.GetLocalVideoPath(localVideoIds[localVideoIds.Length - 1]);
         AndroidJavaClass javaclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject javaobj = javaclass.GetStatic<AndroidJavaObject>("currentActivity");
 
@@ -1858,7 +1858,7 @@ public class MainController : MonoBehaviour
             // The ARmodel_show parameter passes the field's current value. The switch below
             // assigns the field directly, which is why the new instance is stored in the field and
             // not in this argument.
-            OnTrackingLost_NewYear(ObjectTarget, Obj, Pos, model.id, ARmodel_show);
+            LoadNewYearModelOnTarget(ObjectTarget, Obj, Pos, model.id, ARmodel_show);
 
 
         }, model.modelPath, model.bgmPath, bar, act);
@@ -1866,7 +1866,7 @@ public class MainController : MonoBehaviour
 
     }
 
-    protected virtual void OnTrackingLost_NewYear(GameObject ObjectTarget, GameObject ShowObj, GameObject ShowPos, string modelname, GameObject ARModel_show)
+    protected virtual void LoadNewYearModelOnTarget(GameObject ObjectTarget, GameObject ShowObj, GameObject ShowPos, string modelname, GameObject ARModel_show)
     {
         // The switch names must match the scene target names exactly. A target with any other name
         // instantiates nothing.
