@@ -221,20 +221,11 @@ public class MainController : MonoBehaviour
         #region 扫描界面按钮事件
 
         // 个人中心界面（查询界面）功能部分  跳转到扫描界面
-        ((GButton)MainViewManager.Query).onClick.Set(() =>
+        MainViewManager.Query.onClick.Set(() =>
         {
             StartCoroutine(DelayDoAction.PreventDuplicateClicks_Btn(1f, MainViewManager.Query));
 
             InputText = MainViewManager.Input.text;
-
-            Token Toks = new Token()
-            {
-                token = string.Empty,
-                userId = ConstantValue.UserIdValue,
-                latitude = latitude_,
-                longitude = longitude_
-            };
-            string Token_ = JsonUtility.ToJson(Toks);
 
             // Login is required first. Next the code must be non-empty, then exactly 6 characters,
             // and only then is the server queried.
@@ -316,11 +307,10 @@ public class MainController : MonoBehaviour
                                             case "2":
                                                 Scan_Hit = true;
 
-                                                string tips_Three = TextConfiguration.InputTips_Right;
                                                 ShowCurrentModel(model, null, null);
                                                 if (!ConstantValue.simulate)
                                                 {
-                                                    javaobj.Call("UnityTips", 1, tips_Three);
+                                                    javaobj.Call("UnityTips", 1, TextConfiguration.InputTips_Right);
                                                 }
 
                                                 string content_ = string.Empty;
@@ -360,11 +350,10 @@ public class MainController : MonoBehaviour
                                     // Code 1001 is treated as an invalid passcode. Other non-zero
                                     // codes are ignored silently.
                                     case 1001:
-                                        string tips_Three_ = TextConfiguration.InputTips_Error;
-                                        Debug.Log(tips_Three_);
+                                        Debug.Log(TextConfiguration.InputTips_Error);
                                         if (!ConstantValue.simulate)
                                         {
-                                            javaobj.Call("UnityTips", 1, tips_Three_);
+                                            javaobj.Call("UnityTips", 1, TextConfiguration.InputTips_Error);
                                         }
                                         break;
                                 }
@@ -374,21 +363,19 @@ public class MainController : MonoBehaviour
                     else
                     {
                         //传值给Android让其提示口令码有误提示弹框
-                        string tips_Two_ = TextConfiguration.InputTips_Error;
-                        Debug.Log(tips_Two_);
+                        Debug.Log(TextConfiguration.InputTips_Error);
                         if (!ConstantValue.simulate)
                         {
-                            javaobj.Call("UnityTips", 1, tips_Two_);
+                            javaobj.Call("UnityTips", 1, TextConfiguration.InputTips_Error);
                         }
                     }
                 }
                 else
                 {
-                    string tips_One_ = TextConfiguration.InputTips_Null;
                     //传值给Android让其提示口令码为空提示弹框
                     if (!ConstantValue.simulate)
                     {
-                        javaobj.Call("UnityTips", 1, tips_One_);
+                        javaobj.Call("UnityTips", 1, TextConfiguration.InputTips_Null);
                     }
                 }
             }
@@ -406,7 +393,7 @@ public class MainController : MonoBehaviour
 
 
         /// 点击菜单按钮
-        ((GButton)MainViewManager.Drop_Down).onClick.Set(() =>
+        MainViewManager.Drop_Down.onClick.Set(() =>
         {
             // The bound key list is refreshed on every menu click. The open/close toggle below
             // runs immediately, without waiting for the request.
@@ -443,7 +430,7 @@ public class MainController : MonoBehaviour
 
         #endregion
 
-        ((GButton)MainViewManager.Scan_btn).onClick.Set(() =>
+        MainViewManager.Scan_btn.onClick.Set(() =>
         {
             if (ConstantValue.UserIdValue.Equals(string.Empty))
             {
@@ -461,7 +448,7 @@ public class MainController : MonoBehaviour
         });
 
 
-        ((GButton)MainViewManager.Back_btn).onClick.Set(() =>
+        MainViewManager.Back_btn.onClick.Set(() =>
         {
             IsModelListMode = true;
             IsPasscodeMode = false;
@@ -473,12 +460,12 @@ public class MainController : MonoBehaviour
             Text3D_Black.GetComponent<VTextInterface>().RenderText = string.Empty;
         });
 
-        ((GButton)MainViewManager.ScanWhat_btn).onClick.Set(() =>
+        MainViewManager.ScanWhat_btn.onClick.Set(() =>
         {
             javaobj.Call("UnityWhatScanning");
         });
 
-        ((GButton)MainViewManager.ScanMore_btn).onClick.Set(() =>
+        MainViewManager.ScanMore_btn.onClick.Set(() =>
         {
             Debug.Log("AA");
             WebViewSingle.Inst.Show(true, UniWebViewTransitionEdge.Bottom, 0.4f, null);
@@ -917,20 +904,13 @@ public class MainController : MonoBehaviour
     {
         Token token_Class = JsonUtility.FromJson<Token>(tokenjson);
 
-        //取出的值  token和userId
-        string token = token_Class.token;
         string longitude = token_Class.longitude;
         string latitude = token_Class.latitude;
-        string city = token_Class.city;
 
-        string userid = token_Class.userId;
-
-        string udid = token_Class.udid;
-
-        ConstantValue.UserUdid = udid;//设备号
-        ConstantValue.UserIdValue = userid;
-        ConstantValue.TokenVaule = token;
-        ConstantValue.UserCity = city;
+        ConstantValue.UserUdid = token_Class.udid;//设备号
+        ConstantValue.UserIdValue = token_Class.userId;
+        ConstantValue.TokenVaule = token_Class.token;
+        ConstantValue.UserCity = token_Class.city;
 
         // The location is stored only when both coordinates are non-empty, as
         // "longitude,latitude", for example "121.4,31.2". A missing longitude or latitude field in
@@ -1019,8 +999,7 @@ public class MainController : MonoBehaviour
 
         for (int i = 0; i < Later_Model.Count; i++)
         {
-            ModelProperty model = Later_Model[i];
-            arr[i] = model;
+            arr[i] = Later_Model[i];
         }
 
         ModelDataInfo modelDataInfo = new ModelDataInfo();
@@ -1179,9 +1158,8 @@ public class MainController : MonoBehaviour
         {
             string s = File.ReadAllText(ConstantValue.VersionTxt);
             Version version_ = JsonUtility.FromJson<Version>(s);
-            string v = version_.version;
 
-            if (v != ConstantValue.Version)
+            if (version_.version != ConstantValue.Version)
             {
                 Debug.Log("版本不同");
 
@@ -1277,8 +1255,6 @@ public class MainController : MonoBehaviour
         {
             Debug.Log(video.videoAList.Length);
 
-            VideoProperty _video = video;
-
             if (Tv.GetComponent<Touchs>() == null)
             {
                 Tv.AddComponent<Touchs>();
@@ -1299,9 +1275,7 @@ public class MainController : MonoBehaviour
         //请求模型数据
         StartCoroutine(ModelRequest.Inst.GetModelListData((modellist) =>
         {
-            ModelProperty[] arraymodel = modellist;
-
-            foreach (var item in arraymodel)
+            foreach (var item in modellist)
             {
                 Debug.Log(item.name);
 
@@ -2065,15 +2039,14 @@ public class MainController : MonoBehaviour
         RedPacket_obj.SetActive(false);
         StartCoroutine(ModelRequest.Inst.GetNewYearWishes((wishes) =>
         {
-            string s = wishes;
             print(wishes);
 
             // The wishes string must contain at least two '+' separators, as in "a+b+c". With no
             // '+', IndexOf returns -1 and Substring throws. Any '+' after the second stays inside
             // text3.
-            string text1 = s.Substring(0, s.IndexOf("+"));
+            string text1 = wishes.Substring(0, wishes.IndexOf("+"));
             Debug.Log("t1:" + text1);
-            string secend = s.Substring(s.IndexOf("+") + 1);
+            string secend = wishes.Substring(wishes.IndexOf("+") + 1);
             print("secend:" + secend);
 
             // This second IndexOf searches only the text after the first '+'. It therefore finds
