@@ -4,4 +4,4 @@
 using UnityEngine;
 using UnityEngine.Video;
 
-public delegate void MyEventHandler(VideoPlayer videoplayer, VideoProperty v, GameObject tips, GameObject ProgressBar, GameObject btna, GameObject btnb);
+public delegate void MyEventHandler(VideoPlayer videoplayer, VideoProperty video, GameObject tips, GameObject ProgressBar, GameObject changeTV, GameObject save);

@@ -28,14 +28,14 @@ public class Touchs : MonoBehaviour
         MainController.MyEvent -= Init;
     }
 
-    private void Init(VideoPlayer videoplayer, VideoProperty v, GameObject tips, GameObject ProgressBar, GameObject btna, GameObject btnb)
+    private void Init(VideoPlayer player, VideoProperty video, GameObject tips, GameObject progressBar, GameObject changeTV, GameObject save)
     {
-        player = videoplayer;
-        video = v;
+        this.player = player;
+        this.video = video;
         this.tips = tips;
-        progressBar = ProgressBar;
-        changeTV = btna;
-        save = btnb;
+        this.progressBar = progressBar;
+        this.changeTV = changeTV;
+        this.save = save;
         current = 0;
         StartCoroutine(PlayCurrent());
     }
