@@ -17,16 +17,12 @@ namespace FairyGUI
 
     public class EventContext
     {
-        public object sender;
         public object data;
     }
 
     public class EventListener
     {
-        private readonly GObject owner;
         private EventCallback1 callbacks;
-
-        public EventListener(GObject owner) { this.owner = owner; }
 
         public void Set(EventCallback0 callback) { callbacks = context => callback(); }
         public void Set(EventCallback1 callback) { callbacks = callback; }
@@ -34,7 +30,7 @@ namespace FairyGUI
 
         public void Call(object data = null)
         {
-            if (callbacks != null) callbacks(new EventContext { sender = owner, data = data });
+            if (callbacks != null) callbacks(new EventContext { data = data });
         }
     }
 
@@ -42,14 +38,13 @@ namespace FairyGUI
 
     public class GObject
     {
-        private EventListener click;
         public string name;
         public bool visible = true;
         public bool touchable = true;
         public GComponent parent;
         public virtual string text { get; set; } = string.Empty;
 
-        public EventListener onClick { get { return click ?? (click = new EventListener(this)); } }
+        public EventListener onClick { get; } = new EventListener();
         public GButton asButton { get { return this as GButton; } }
         public GComponent asCom { get { return this as GComponent; } }
         public GTextField asTextField { get { return this as GTextField; } }
@@ -116,13 +111,12 @@ namespace FairyGUI
     // Items are made from defaultItem; an item's click selects it and raises onClickItem with the item as data.
     public class GList : GComponent
     {
-        private EventListener clickItem;
         public string defaultItem;
         public ListItemRenderer itemRenderer;
         public int selectedIndex = -1;
         public readonly ScrollPane scrollPane = new ScrollPane();
 
-        public EventListener onClickItem { get { return clickItem ?? (clickItem = new EventListener(this)); } }
+        public EventListener onClickItem { get; } = new EventListener();
 
         public int numItems
         {

@@ -35,7 +35,7 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
+        public enum FocusMode { FOCUS_MODE_CONTINUOUSAUTO }
 
         public static CameraDevice Instance { get; } = new CameraDevice();
 
