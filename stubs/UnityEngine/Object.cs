@@ -150,12 +150,7 @@ namespace UnityEngine
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localRotation = transform.localRotation;
             copy.transform.localScale = transform.localScale;
-            foreach (Transform child in transform.children)
-            {
-                GameObject childCopy = child.gameObject.CloneTree();
-                childCopy.transform.Adopt(copy.transform);
-                childCopy.transform.localPosition = child.localPosition;
-            }
+            foreach (Transform child in transform.children) child.gameObject.CloneTree().transform.Adopt(copy.transform);
             return copy;
         }
 
